@@ -1,0 +1,104 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class LoadSceneBtn : MonoBehaviour
+{
+    public string startagain;
+    public GameObject panel;
+    public Text packName;
+    public Text currentScore;
+
+    public GameObject player1;
+    public GameObject player2;
+    public GameObject player3;
+    public GameObject player4;
+    public GameObject player5;
+    public GameObject player6;
+    public GameObject player7;
+    public GameObject player8;
+
+    string selectedPlayer1;
+    string selectedPlayer2;
+    string selectedPlayer3;
+    string selectedPlayer4;
+    string selectedPlayer5;
+    string selectedPlayer6;
+    string selectedPlayer7;
+    string selectedPlayer8;
+
+    int successTest;
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+	public void NewGame() {
+		SceneManager.LoadScene (startagain);
+	}
+
+	/// <summary>
+	/// Only space characters count here; an empty string also returns true.
+	/// </summary>
+	public bool ConsistsOfWhiteSpace(string s) {
+		foreach (char c in s) {
+			if (c != ' ')
+				return false;
+		}
+
+		return true;
+	}
+
+    public void saveDialog() {
+        panel.SetActive(true);
+    }
+
+    public void closeDialog() {
+        panel.SetActive(false);
+    }
+
+    /// <summary>
+    /// Collects the save keys of all eight cards and stores them under the typed pack name with the
+    /// current score.
+    /// </summary>
+    public void okDialog() {
+        windowShow ws = GetComponent<windowShow>();
+        loadPlayerImageFull temp = player1.GetComponent<loadPlayerImageFull>();
+        selectedPlayer1 = temp.forSave;
+        loadPlayerImageFull temp2 = player2.GetComponent<loadPlayerImageFull>();
+        selectedPlayer2 = temp2.forSave;
+        loadPlayerImageFull temp3 = player3.GetComponent<loadPlayerImageFull>();
+        selectedPlayer3 = temp3.forSave;
+        loadPlayerImageFull temp4 = player4.GetComponent<loadPlayerImageFull>();
+        selectedPlayer4 = temp4.forSave;
+        loadPlayerImageFull temp5 = player5.GetComponent<loadPlayerImageFull>();
+        selectedPlayer5 = temp5.forSave;
+        loadPlayerImageFull temp6 = player6.GetComponent<loadPlayerImageFull>();
+        selectedPlayer6 = temp6.forSave;
+        loadPlayerImageFull temp7 = player7.GetComponent<loadPlayerImageFull>();
+        selectedPlayer7 = temp7.forSave;
+        loadPlayerImageFull temp8 = player8.GetComponent<loadPlayerImageFull>();
+        selectedPlayer8 = temp8.forSave;
+
+        dbAccess db = GetComponent<dbAccess>();
+        db.OpenStaticDB("savedPacks.db");
+		// Rejects empty or all-space names before anything is inserted.
+		if (packName.text == string.Empty || ConsistsOfWhiteSpace(packName.text)) {
+			ws.showToastOnUiThread ("FAILED: Invalid name!");
+		} else {
+			successTest = db.InsertIntoPackSave (packName.text, selectedPlayer1, selectedPlayer2,
+				selectedPlayer3, selectedPlayer4, selectedPlayer5, selectedPlayer6, selectedPlayer7, selectedPlayer8, currentScore.text);
+			// InsertIntoPackSave returns 1 on success; any other value is reported as a duplicate
+			// name.
+			if (successTest == 1) {
+				ws.showToastOnUiThread ("Pack saved!");
+			} else {
+				ws.showToastOnUiThread ("FAILED: There is pack with same name!");
+			}
+		}
+        db.CloseDB();
+        panel.SetActive(false);
+    }
+}
