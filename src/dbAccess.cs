@@ -70,12 +70,11 @@ public class dbAccess : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Throws if no command was created since the last open, since dbcmd is only set by the query
-	/// methods.
+	/// Also closes a connection on which no command was created since the last open.
 	/// </summary>
 	public void CloseDB()
 	{
-		dbcmd.Dispose ();
+		if (dbcmd != null) dbcmd.Dispose ();
 		dbcmd = null;
 		dbcon.Close ();
 		dbcon = null;
