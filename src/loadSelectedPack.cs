@@ -142,7 +142,7 @@ public class loadSelectedPack : MonoBehaviour {
 			list = "toty";
 		} else if (data1 == "c" || data1 == "p") {
 			thisCard.GetComponent <SpriteRenderer> ().sprite = totscCard;
-			list = "totsc";
+			list = data1 == "p" ? "totspl" : "totsc";
 		} else {
 			thisCard.GetComponent <SpriteRenderer> ().sprite = goldNonRare;
 			list = "commonplayer";
