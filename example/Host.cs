@@ -55,7 +55,7 @@ public static class Host
 	/// <summary>Carries out one command, then runs frames until nothing is pending.</summary>
 	public static void Run(string line)
 	{
-		string[] words = line.Trim().Split(' ', 3);
+		string[] words = line.TrimStart().Split(' ', 3);
 		GameObject target = words.Length > 1 ? Find(words[1], words[0] == "click") : null;
 		if (target == null)
 		{

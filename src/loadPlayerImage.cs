@@ -481,8 +481,8 @@ public class loadPlayerImage : MonoBehaviour {
 		WWW imgLink = new WWW (playerClubUrl);
 		yield return imgLink;
 
-			// There is no error check here, so a failed download still builds a sprite from
-			// imgLink.texture.
+			// A failed download leaves the sprite as it was, as in the other loaders.
+			if (!string.IsNullOrEmpty (imgLink.error)) yield break;
 			Sprite textImage = Sprite.Create (imgLink.texture, new Rect (0, 0, imgLink.texture.width, imgLink.texture.height), new Vector2 (0.5f, 0.5f));
 			playerClubObject.GetComponent<SpriteRenderer>().sprite = textImage;
 	}

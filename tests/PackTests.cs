@@ -19,6 +19,7 @@ public class PackTests
 		int best = Enumerable.Range(0, 8).Max(i => int.Parse(loadPlayerImage.selectedPlayers[i, 1]));
 		Assert.Equal(8, names.Distinct().Count());
 		Assert.Equal(best.ToString(), Game.Get<loadPlayerImage>("BestCard").playerRatingObject.GetComponent<Text>().text);
+		Assert.Equal("Club", Game.Get<loadPlayerImage>("BestCard").playerClubObject.GetComponent<SpriteRenderer>().sprite.name);
 
 		Animator animator = Game.Get<Animator>("Pack");
 		Game.Run("tap Pack");
