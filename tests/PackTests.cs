@@ -10,6 +10,21 @@ public class PackTests
 	public PackTests() { Game.Home(); }
 
 	[Fact]
+	public void HomeKeepsTheAdObjectOpensItsAddressesAndClosesThePanel()
+	{
+		unityAdManager ads = unityAdManager.Instance;
+		Assert.Contains("== StartScene ==", Game.Run("click OpenPack", "click Back"));
+		Assert.Same(ads, GameObject.FindGameObjectWithTag("adObject").GetComponent<unityAdManager>());
+		Assert.Contains("Open URL: https://", Game.Run("click Privacy"));
+		Assert.Contains("[Close]", Game.Run("click Privacy"));
+		string download = Game.Run("click Download");
+		Assert.Contains("Open URL: https://", download);
+		Assert.DoesNotContain("[Close]", download);
+		Game.Home();
+		Assert.DoesNotContain("[Download]", Game.Run("click Close"));
+	}
+
+	[Fact]
 	public void ChoosingAndOpeningAPackShowsItsEightCardsAndSavesThem()
 	{
 		PlayerPrefs.SetInt("HighScore", 0);

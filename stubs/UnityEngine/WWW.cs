@@ -9,7 +9,7 @@ namespace UnityEngine
 	public class WWW
 	{
 		private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-		public readonly string url;
+		private readonly string url;
 		public byte[] bytes { get; }
 		public string error { get; }
 		public bool isDone { get { return true; } }
