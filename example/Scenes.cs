@@ -278,15 +278,15 @@ public static class Scenes
 		canvas.AddComponent<dbAccess>();
 		MyPlayerController players = canvas.AddComponent<MyPlayerController>();
 		Btn<MyPlayerController>("Back", canvas, "goBackDialog");
-		string[] labels = { "r RARE", "n COMMON", "i INFORMS", "t TOTGS", "y TOTY", "c TOTS-COMMUNITY", "p TOTS-PREMIER LEAGUE", "l LEGENDS" };
-		foreach (string label in labels)
+		string[] fields = { "Rare", "Common", "Informs", "TOTGS", "TOTY", "TOTSC", "TOTSPL", "Legends" };
+		string[] labels = { "RARE", "COMMON", "INFORMS", "TOTGS", "TOTY", "TOTS-COMMUNITY", "TOTS-PREMIER LEAGUE", "LEGENDS" };
+		for (int i = 0; i < fields.Length; i++)
 		{
-			GameObject category = Btn<ShowOrDelete>(label.Substring(0, 1), canvas, "onClick");
+			GameObject category = Btn<ShowOrDelete>("rnitycpl".Substring(i, 1), canvas, "onClick");
 			category.AddComponent<ShowOrDelete>();
-			Label("Label", category, label.Substring(2));
+			Label("Label", category, labels[i]);
 			Label("Percent", category);
-			string field = new[] { "Rare", "Common", "Informs", "TOTGS", "TOTY", "TOTSC", "TOTSPL", "Legends" }[Array.IndexOf(labels, label)];
-			typeof(MyPlayerController).GetField(field).SetValue(players, category);
+			typeof(MyPlayerController).GetField(fields[i]).SetValue(players, category);
 		}
 	}
 
