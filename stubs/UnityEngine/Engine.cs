@@ -36,11 +36,8 @@ namespace UnityEngine
 			return true;
 		}
 
-		private static bool Ready(Routine r)
-		{
-			if (r.body.Current is WWW www) return www.isDone;
-			return time >= r.resumeAt - 0.0001f;
-		}
+		// A WWW is done when made, so what it yields resumes the next frame, as null does.
+		private static bool Ready(Routine r) { return time >= r.resumeAt - 0.0001f; }
 
 		private static bool Alive(Routine r) { return r.owner && r.owner.gameObject.activeInHierarchy; }
 
