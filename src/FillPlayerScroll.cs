@@ -112,9 +112,9 @@ public class FillPlayerScroll : MonoBehaviour {
 		if (itemList.Count > 0) {
 
 			int maxCells = PlayerPrefs.GetInt("maxPack");
-			// Pages of 10 rows: with maxPack 20 this builds cells 10 to 19, on top of the cells
-			// kept from earlier pages.
-			int i = maxCells - 10;
+			// Pages of 10 rows: the scene is reloaded for each page, so with maxPack 20 this
+			// builds cells 0 to 19 again.
+			int i = 0;
 
 			while( i < itemList.Count){
 

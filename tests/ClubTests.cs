@@ -57,7 +57,7 @@ public class ClubTests
 	}
 
 	[Fact]
-	public void ACategoryShowsItsCardsBestFirstTenToAPage()
+	public void ACategoryShowsItsCardsBestFirstTenMoreEachPress()
 	{
 		dbAccess db = Game.Db("players.db");
 		string[] keys = Enumerable.Range(100, 12).Select(id => (string[])db.SingleSelectWhere("rareplayer", "*", "id", "=", id.ToString())[0])
@@ -74,7 +74,11 @@ public class ClubTests
 		string second = Game.Run("click LoadMorePlayers");
 		Assert.DoesNotContain("[LoadMorePlayers]", second);
 		for (int i = 0; i < 12; i++)
-			Assert.Contains("/" + i + "/Info: Image: sprite Image | Nation: sprite Nation | Club: sprite Club | Name: " + order[i].Substring(3).ToUpper() + " | Rating: " + order[i].Substring(1, 2), i < 10 ? first : second);
+		{
+			string card = "/" + i + "/Info: Image: sprite Image | Nation: sprite Nation | Club: sprite Club | Name: " + order[i].Substring(3).ToUpper() + " | Rating: " + order[i].Substring(1, 2);
+			if (i < 10) Assert.Contains(card, first);
+			Assert.Contains(card, second);
+		}
 		Assert.DoesNotContain(common.Substring(3).ToUpper(), first + second);
 		Assert.Contains("No saved players here, yet!", Game.Run("click Back", "click p"));
 		Assert.Contains("== MyPlayers ==", Game.Run("click Back"));
