@@ -172,7 +172,8 @@ public class loadPlayerImageFull : MonoBehaviour {
 		WWW imgLink = new WWW (playerImageUrl);
 		yield return imgLink;
 		if (string.IsNullOrEmpty (imgLink.error)) {
-			Sprite code = Sprite.Create(imgLink.texture, new Rect(0,0,imgLink.texture.width,imgLink.texture.height), new Vector2(.5f,.5f));
+			Texture2D texture = imgLink.texture;
+			Sprite code = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
 			playerImageObject.GetComponent<SpriteRenderer> ().sprite = code;
 		}
 	}
@@ -180,7 +181,8 @@ public class loadPlayerImageFull : MonoBehaviour {
 		WWW imgLink = new WWW (playerNationUrl);
 		yield return imgLink;
 		if (string.IsNullOrEmpty (imgLink.error)) {
-			Sprite code = Sprite.Create(imgLink.texture, new Rect(0,0,imgLink.texture.width,imgLink.texture.height), new Vector2(.5f,.5f));
+			Texture2D texture = imgLink.texture;
+			Sprite code = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
 			playerNationObject.GetComponent<SpriteRenderer> ().sprite = code;
 		}
 	}
@@ -188,7 +190,8 @@ public class loadPlayerImageFull : MonoBehaviour {
 		WWW imgLink = new WWW (playerClubUrl);
 		yield return imgLink;
 		if (string.IsNullOrEmpty (imgLink.error)) {
-			Sprite code = Sprite.Create(imgLink.texture, new Rect(0,0,imgLink.texture.width,imgLink.texture.height), new Vector2(.5f,.5f));
+			Texture2D texture = imgLink.texture;
+			Sprite code = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
 			playerClubObject.GetComponent<SpriteRenderer> ().sprite = code;
 		}
 	}
@@ -230,9 +233,9 @@ public class loadPlayerImageFull : MonoBehaviour {
 		{
 			GetComponent<SpriteRenderer> ().color = new Color (1f, 1f, 1f, t);
 			yield return null;
-			// Buttons appear and loadDone is set once the fade is nearly complete; both buttons
-			// must be assigned.
-			if (t >= 0.9f) {
+			// Buttons appear and loadDone is set once the fade is nearly complete, or on its last
+			// frame when a long frame skips past 0.9; both buttons must be assigned.
+			if (t >= 0.9f || t + Time.deltaTime >= 1) {
 				if (button1 && button2) {
 					button1.SetActive (true);
 					button2.SetActive (true);

@@ -25,8 +25,8 @@ public class packScript : MonoBehaviour
         // "opentots" trigger.
         packNum = PlayerPrefs.GetString("mySelectedPack");
         myAnimator = GetComponent<Animator>();
-        // Kept off until the tap so the pack holds its static sprite. Hit sets the trigger before
-        // enabling it.
+        // Kept off until the tap so the pack holds its static sprite. Hit enables it before
+        // setting the trigger, which a disabled Animator loses.
         myAnimator.enabled = false;
 
         //Animation relied heavily on the sprite
@@ -66,14 +66,14 @@ public class packScript : MonoBehaviour
 
         if (packNum == "1")
         {
-            myAnimator.SetTrigger("open");
             myAnimator.enabled = true;
+            myAnimator.SetTrigger("open");
             yield return new WaitForSeconds(0.5f);
         }
         else
         {
-            myAnimator.SetTrigger("opentots");
             myAnimator.enabled = true;
+            myAnimator.SetTrigger("opentots");
             yield return new WaitForSeconds(1.1f);
         }
 

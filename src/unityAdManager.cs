@@ -45,6 +45,8 @@ public class unityAdManager : MonoBehaviour
         {
             string adUnitId = "YOUR_ADMOB_BANNER_AD_UNIT_ID";
 
+            // A banner hidden by hideBanner is destroyed before it is replaced.
+            if (bannerView != null) bannerView.Destroy();
             bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
 
             AdRequest request = new AdRequest.Builder()

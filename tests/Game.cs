@@ -15,6 +15,7 @@ public static class Game
 	public static void Home()
 	{
 		if (Console.Out != console) Console.SetOut(console);
+		Time.deltaTime = 0.02f;
 		Host.Boot();
 		Host.Load("StartScene");
 		dbAccess db = Db("savedPacks.db");

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -8,6 +9,11 @@ using Xunit;
 public class PackTests
 {
 	public PackTests() { Game.Home(); }
+
+	private static BannerView Banner()
+	{
+		return (BannerView)typeof(unityAdManager).GetField("bannerView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(unityAdManager.Instance);
+	}
 
 	[Fact]
 	public void HomeKeepsTheAdObjectOpensItsAddressesAndClosesThePanel()
@@ -28,7 +34,10 @@ public class PackTests
 	public void ChoosingAndOpeningAPackShowsItsEightCardsAndSavesThem()
 	{
 		PlayerPrefs.SetInt("HighScore", 0);
+		BannerView banner = Banner();
 		Assert.Contains("== PackOpener ==", Game.Run("click OpenPack", "tap pack1"));
+		Assert.True(banner.destroyed);
+		Assert.False(Banner().destroyed);
 		Assert.Equal("1", PlayerPrefs.GetString("mySelectedPack"));
 		string[] names = Enumerable.Range(0, 8).Select(i => loadPlayerImage.selectedPlayers[i, 0]).ToArray();
 		int best = Enumerable.Range(0, 8).Max(i => int.Parse(loadPlayerImage.selectedPlayers[i, 1]));
@@ -40,8 +49,10 @@ public class PackTests
 		Game.Run("tap Pack");
 		Assert.Equal("open", animator.trigger);
 		Assert.Equal(best > 87, Host.Find("Confetti1") != null);
+		Time.deltaTime = 0.4f;
 		string screen = Game.Run("tap BestCard");
 		Assert.Contains("== ShowPlayers ==", screen);
+		Assert.Contains("Canvas/New: [New]", screen);
 		int[] scores = loadPlayerImage.cardScoreArray;
 		Assert.True(scores.Zip(scores.Skip(1), (a, b) => a < b).All(up => up));
 		Assert.Contains("Score: Score: " + scores[7], screen);
@@ -75,7 +86,10 @@ public class PackTests
 	[Fact]
 	public void SaveDialogRefusesABlankOrTakenNameAndSavesANewOne()
 	{
-		Game.Run("click OpenPack", "tap pack2", "tap Pack", "tap BestCard", "click Save", "type PackName    ");
+		Game.Run("click OpenPack", "tap pack2");
+		Animator animator = Game.Get<Animator>("Pack");
+		Game.Run("tap Pack", "tap BestCard", "click Save", "type PackName    ");
+		Assert.Equal("opentots", animator.trigger);
 		string blank = Game.Run("click Ok");
 		Assert.Contains("FAILED: Invalid name!", blank);
 		Assert.DoesNotContain("Exception", blank);

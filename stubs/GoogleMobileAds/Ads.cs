@@ -1,6 +1,6 @@
 // Ad stand-in (GoogleMobileAds.Api, the ad library): no ad is fetched. A banner keeps its request and
-// whether it is hidden. AdPosition and Gender are the library's enums already in src/; the stand-in
-// takes them as System.Enum, since this project cannot see src/.
+// whether it is hidden or destroyed. AdPosition and Gender are the library's enums already in src/;
+// the stand-in takes them as System.Enum, since this project cannot see src/.
 using System;
 using System.Collections.Generic;
 
@@ -31,9 +31,11 @@ namespace GoogleMobileAds.Api
 		public readonly Enum position;
 		public AdRequest request { get; private set; }
 		public bool hidden { get; private set; }
+		public bool destroyed { get; private set; }
 		public BannerView(string adUnitId, AdSize adSize, Enum position) { this.adUnitId = adUnitId; this.position = position; }
 		public void LoadAd(AdRequest request) { this.request = request; }
 		public void Hide() { hidden = true; }
+		public void Destroy() { destroyed = true; }
 	}
 
 	public class AdFailedToLoadEventArgs : EventArgs

@@ -91,7 +91,8 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float deltaTime { get { return 0.02f; } }
+		/// <summary>One fixed frame length; a test may set a longer one, as a slow frame gives.</summary>
+		public static float deltaTime { get; set; } = 0.02f;
 	}
 
 	public class AsyncOperation

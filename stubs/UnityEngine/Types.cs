@@ -126,10 +126,11 @@ namespace UnityEngine
 		public Color color = new Color(1f, 1f, 1f);
 	}
 
+	/// <summary>A trigger set while the Animator is disabled is lost, as the engine resets it when enabled.</summary>
 	public class Animator : Behaviour
 	{
 		public string trigger { get; private set; }
-		public void SetTrigger(string name) { trigger = name; }
+		public void SetTrigger(string name) { if (enabled) trigger = name; }
 	}
 
 	public class Collider : Behaviour { }
