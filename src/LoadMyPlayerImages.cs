@@ -31,7 +31,8 @@ public class LoadMyPlayerImages : MonoBehaviour {
 		if (string.IsNullOrEmpty(imgLink.error)){
 			// Pivot at the centre so the downloaded image is centred on the placeholder whatever
 			// its size.
-			Sprite sprite = Sprite.Create(imgLink.texture, new Rect(0,0, imgLink.texture.width, imgLink.texture.height), new Vector2(0.5f, 0.5f));
+			Texture2D texture = imgLink.texture;
+			Sprite sprite = Sprite.Create(texture, new Rect(0,0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 			playerImageObject.GetComponent<SpriteRenderer>().sprite = sprite;
 		}
 	}
@@ -40,7 +41,8 @@ public class LoadMyPlayerImages : MonoBehaviour {
 		WWW imgLink = new WWW(playerNationUrl);
 		yield return imgLink;
 		if (string.IsNullOrEmpty(imgLink.error)){
-			Sprite sprite = Sprite.Create(imgLink.texture, new Rect(0,0, imgLink.texture.width, imgLink.texture.height), new Vector2(0.5f, 0.5f));
+			Texture2D texture = imgLink.texture;
+			Sprite sprite = Sprite.Create(texture, new Rect(0,0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 			playerNationObject.GetComponent<SpriteRenderer>().sprite = sprite;
 		}
 	}
@@ -49,7 +51,8 @@ public class LoadMyPlayerImages : MonoBehaviour {
 		WWW imgLink = new WWW(playerClubUrl);
 		yield return imgLink;
 		if (string.IsNullOrEmpty(imgLink.error)){
-			Sprite sprite = Sprite.Create(imgLink.texture, new Rect(0,0, imgLink.texture.width, imgLink.texture.height), new Vector2(0.5f, 0.5f));
+			Texture2D texture = imgLink.texture;
+			Sprite sprite = Sprite.Create(texture, new Rect(0,0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 			playerClubObject.GetComponent<SpriteRenderer>().sprite = sprite;
 		}
 	}

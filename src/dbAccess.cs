@@ -70,10 +70,13 @@ public class dbAccess : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Also closes a connection on which no command was created since the last open.
+	/// Closes the last reader and command, then the connection; also closes a connection on which
+	/// no command was created since the last open.
 	/// </summary>
 	public void CloseDB()
 	{
+		if (reader != null) reader.Close ();
+		reader = null;
 		if (dbcmd != null) dbcmd.Dispose ();
 		dbcmd = null;
 		dbcon.Close ();

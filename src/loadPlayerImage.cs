@@ -460,7 +460,8 @@ public class loadPlayerImage : MonoBehaviour {
 		yield return imgLink;
 		
 		if (string.IsNullOrEmpty (imgLink.error)) {
-			Sprite textImage = Sprite.Create (imgLink.texture, new Rect (0, 0, imgLink.texture.width, imgLink.texture.height), new Vector2 (0.5f, 0.5f));
+			Texture2D texture = imgLink.texture;
+			Sprite textImage = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
 			playerImageObject.GetComponent<SpriteRenderer>().sprite = textImage;
 		}
 	}
@@ -471,7 +472,8 @@ public class loadPlayerImage : MonoBehaviour {
 		yield return imgLink;
 
 		if (string.IsNullOrEmpty (imgLink.error)) {
-			Sprite textImage = Sprite.Create (imgLink.texture, new Rect (0, 0, imgLink.texture.width, imgLink.texture.height), new Vector2 (0.5f, 0.5f));
+			Texture2D texture = imgLink.texture;
+			Sprite textImage = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
 			playerNationObject.GetComponent<SpriteRenderer>().sprite = textImage;
 		}
 	}
@@ -483,7 +485,8 @@ public class loadPlayerImage : MonoBehaviour {
 
 			// A failed download leaves the sprite as it was, as in the other loaders.
 			if (!string.IsNullOrEmpty (imgLink.error)) yield break;
-			Sprite textImage = Sprite.Create (imgLink.texture, new Rect (0, 0, imgLink.texture.width, imgLink.texture.height), new Vector2 (0.5f, 0.5f));
+			Texture2D texture = imgLink.texture;
+			Sprite textImage = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
 			playerClubObject.GetComponent<SpriteRenderer>().sprite = textImage;
 	}
 

@@ -252,7 +252,8 @@ public class loadSelectedPack : MonoBehaviour {
 		WWW imgLink = new WWW (playerImageUrl);
 		yield return imgLink;
 		if (string.IsNullOrEmpty (imgLink.error)) {
-			Sprite code = Sprite.Create(imgLink.texture, new Rect(0,0,imgLink.texture.width,imgLink.texture.height), new Vector2(.5f,.5f));
+			Texture2D texture = imgLink.texture;
+			Sprite code = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
 			playerImageObject.GetComponent<SpriteRenderer> ().sprite = code;
 		}
 	}
@@ -260,7 +261,8 @@ public class loadSelectedPack : MonoBehaviour {
 		WWW imgLink = new WWW (playerNationUrl);
 		yield return imgLink;
 		if (string.IsNullOrEmpty (imgLink.error)) {
-			Sprite code = Sprite.Create(imgLink.texture, new Rect(0,0,imgLink.texture.width,imgLink.texture.height), new Vector2(.5f,.5f));
+			Texture2D texture = imgLink.texture;
+			Sprite code = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
 			playerNationObject.GetComponent<SpriteRenderer> ().sprite = code;
 		}
 	}
@@ -268,7 +270,8 @@ public class loadSelectedPack : MonoBehaviour {
 		WWW imgLink = new WWW (playerClubUrl);
 		yield return imgLink;
 		if (string.IsNullOrEmpty (imgLink.error)) {
-			Sprite code = Sprite.Create(imgLink.texture, new Rect(0,0,imgLink.texture.width,imgLink.texture.height), new Vector2(.5f,.5f));
+			Texture2D texture = imgLink.texture;
+			Sprite code = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
 			playerClubObject.GetComponent<SpriteRenderer> ().sprite = code;
 		}
 	}
