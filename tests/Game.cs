@@ -10,12 +10,13 @@ using Xunit;
 public static class Game
 {
 	private static readonly StringWriter console = new StringWriter();
+	private static readonly float frame = Time.deltaTime;
 
 	/// <summary>Back at StartScene with empty save files.</summary>
 	public static void Home()
 	{
 		if (Console.Out != console) Console.SetOut(console);
-		Time.deltaTime = 0.02f;
+		Time.deltaTime = frame;
 		Host.Boot();
 		Host.Load("StartScene");
 		dbAccess db = Db("savedPacks.db");
