@@ -126,11 +126,11 @@ public class FillPlayerScroll : MonoBehaviour {
 
 				// Saved names follow letter, two-digit rating, then name; for example "r91Name"
 				// gives category "r", rating "91" and name "Name".
-				string play_zidane = player.Substring(0, 1);
-				string ratin_zidane = player.Substring(1, 2);
-				string play_zidane_name = player.Substring (3, player.Length-3);
+				string category = player.Substring(0, 1);
+				string rating = player.Substring(1, 2);
+				string savedName = player.Substring (3, player.Length-3);
 				
-				//LOAD THE ZIDANE IMAGE
+				//LOAD THE PLAYER IMAGE
 				newPrefab.GetComponent<LoadMyPlayerImages>().playerImageObject = newPrefab.gameObject.transform.GetChild(0).GetChild(0).gameObject;
 				// Child indexes 0 to 11 of the first child must match the prefab layout in this
 				// order.
@@ -147,25 +147,25 @@ public class FillPlayerScroll : MonoBehaviour {
 				playerPhysicalObject = newPrefab.gameObject.transform.GetChild(0).GetChild(11).gameObject;
 
 				// Categories "c" and "p" share the same card sprite but query different tables.
-				if(play_zidane=="r"){
+				if(category=="r"){
 					newPrefab.GetComponent<SpriteRenderer>().sprite = goldRare;
 					list = "rareplayer";
-				}else if(play_zidane=="i"){
+				}else if(category=="i"){
 					newPrefab.GetComponent<SpriteRenderer>().sprite = informCard;
 					list = "informplayer";
-				}else if(play_zidane=="l"){
+				}else if(category=="l"){
 					newPrefab.GetComponent<SpriteRenderer>().sprite = legendCard;
 					list = "legendplayer";
-				}else if(play_zidane=="t"){
+				}else if(category=="t"){
 					newPrefab.GetComponent<SpriteRenderer>().sprite = totgsCard;
 					list = "totgs";
-				}else if(play_zidane=="y"){
+				}else if(category=="y"){
 					newPrefab.GetComponent<SpriteRenderer>().sprite = totyCard;
 					list = "toty";
-				}else if(play_zidane=="c"){
+				}else if(category=="c"){
 					newPrefab.GetComponent<SpriteRenderer>().sprite = totscCard;
 					list = "totsc";
-				}else if(play_zidane=="p"){
+				}else if(category=="p"){
 					newPrefab.GetComponent<SpriteRenderer>().sprite = totscCard;
 					list = "totspl";
 				}else{
@@ -178,7 +178,7 @@ public class FillPlayerScroll : MonoBehaviour {
 				db.OpenDB ("players.db");
 				// Matches on both name and rating because the same name can appear with several
 				// ratings; a name containing a double quote breaks this query.
-				ArrayList thePlayer = db.SingleSelectWhere (list, "*", "name", "=", "\""+play_zidane_name+"\" AND RATING="+ratin_zidane);
+				ArrayList thePlayer = db.SingleSelectWhere (list, "*", "name", "=", "\""+savedName+"\" AND RATING="+rating);
 				// If no row matches, the fields keep the previous player's values, or are null for
 				// the first cell, which makes ToUpper throw.
 				if(thePlayer.Count > 0){
@@ -227,17 +227,17 @@ public class FillPlayerScroll : MonoBehaviour {
 				newPrefab.GetComponent<LoadMyPlayerImages>().playerNationUrl = "https://futhead.cursecdn.com/static/img/15/nations/"+Nation+".png";
 				// A face id starting with "p" selects the head image path for these categories;
 				// "y" always uses it.
-				if((play_zidane=="i" && Face.Substring(0,1)=="p") || (play_zidane=="t" && Face.Substring(0,1)=="p") || (play_zidane=="y") || (play_zidane=="c" && Face.Substring(0,1)=="p") || (play_zidane=="p" && Face.Substring(0,1)=="p")){
+				if((category=="i" && Face.Substring(0,1)=="p") || (category=="t" && Face.Substring(0,1)=="p") || (category=="y") || (category=="c" && Face.Substring(0,1)=="p") || (category=="p" && Face.Substring(0,1)=="p")){
 					newPrefab.GetComponent<LoadMyPlayerImages>().playerImageUrl = "https://fifa17.content.easports.com/fifa/fltOnlineAssets/CC8267B6-0817-4842-BB6A-A20F88B05418/2017/fut/playerheads/html5/single/120x120/"+Face+".png";
 				}else{
 					newPrefab.GetComponent<LoadMyPlayerImages>().playerImageUrl = "https://fifa17.content.easports.com/fifa/fltOnlineAssets/CC8267B6-0817-4842-BB6A-A20F88B05418/2017/fut/items/images/players/html5/120x120/"+Face+".png";
 				}
 
-				if(play_zidane=="i" || play_zidane=="y" || play_zidane=="c" || play_zidane =="p"){
+				if(category=="i" || category=="y" || category=="c" || category =="p"){
 					Color goldText = new Color(1, 1, 0.5f);
 					// "c" and "p" keep the default name colour but gold stats, rating and
 					// position.
-					if(play_zidane!="c" && play_zidane!="p"){
+					if(category!="c" && category!="p"){
 						playerNameObject.GetComponent<Text>().color = goldText;
 					}
 					playerPaceObject.GetComponent<Text>().color = goldText;
@@ -247,12 +247,12 @@ public class FillPlayerScroll : MonoBehaviour {
 					playerDefensiveObject.GetComponent<Text>().color = goldText;
 					playerPhysicalObject.GetComponent<Text>().color = goldText;
 
-					if(play_zidane=="y" || play_zidane=="c" || play_zidane=="p"){
+					if(category=="y" || category=="c" || category=="p"){
 						playerRatingObject.GetComponent<Text>().color = goldText;
 						playerPositionObject.GetComponent<Text>().color = goldText;
 					}
 
-				} else if(play_zidane=="t"){
+				} else if(category=="t"){
 					Color whiteText = new Color(1f, 1f, 1f);
 					Color purpleText = new Color(0.026f, 0.06f, 0.156f);
 					playerNameObject.GetComponent<Text>().color = whiteText;

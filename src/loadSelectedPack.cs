@@ -72,7 +72,7 @@ public class loadSelectedPack : MonoBehaviour {
 	dbAccess db;
 	ArrayList result;
 	string list;
-	string data1;
+	string category;
 
 	string selectedPackToLoad;
 
@@ -119,30 +119,29 @@ public class loadSelectedPack : MonoBehaviour {
 		string name;
 		// Key layout: 1 character of rarity, 2 of rating, then the name, e.g. "r85Name" gives "r",
 		// "85", "Name". A key shorter than 3 characters throws here.
-		Player.Substring (0, 1);
-		data1 = Player.Substring (0, 1);
+		category = Player.Substring (0, 1);
 		rating = Player.Substring (1, 2);
 		name = Player.Substring (3, Player.Length - 3);
 		// Rarity code picks both the template and the table in players.db to search; unknown codes
 		// use commonplayer.
-		if (data1 == "r") {
+		if (category == "r") {
 			thisCard.GetComponent <SpriteRenderer> ().sprite = goldRare;
 			list = "rareplayer";
-		} else if (data1 == "i") {
+		} else if (category == "i") {
 			thisCard.GetComponent <SpriteRenderer> ().sprite = informCard;
 			list = "informplayer";
-		} else if (data1 == "l") {
+		} else if (category == "l") {
 			thisCard.GetComponent <SpriteRenderer> ().sprite = legendCard;
 			list = "legendplayer";
-		} else if (data1 == "t") {
+		} else if (category == "t") {
 			thisCard.GetComponent <SpriteRenderer> ().sprite = totgsCard;
 			list = "totgs";
-		} else if (data1 == "y") {
+		} else if (category == "y") {
 			thisCard.GetComponent <SpriteRenderer> ().sprite = totyCard;
 			list = "toty";
-		} else if (data1 == "c" || data1 == "p") {
+		} else if (category == "c" || category == "p") {
 			thisCard.GetComponent <SpriteRenderer> ().sprite = totscCard;
-			list = data1 == "p" ? "totspl" : "totsc";
+			list = category == "p" ? "totspl" : "totsc";
 		} else {
 			thisCard.GetComponent <SpriteRenderer> ().sprite = goldNonRare;
 			list = "commonplayer";
@@ -192,8 +191,8 @@ public class loadSelectedPack : MonoBehaviour {
 		playerNationUrl = "https://futhead.cursecdn.com/static/img/15/nations/" + Nation + ".png";
 		// Special cards use the playerheads path when the face id starts with "p"; toty always
 		// does. Face must be non-empty for Substring.
-		if ((data1 == "i" && Face.Substring(0,1) == "p") || (data1 == "t" && Face.Substring(0,1) == "p") || 
-			(data1 == "y") || (data1 == "c" && Face.Substring(0,1) == "p") || (data1 == "p" && Face.Substring(0,1) == "p")) {
+		if ((category == "i" && Face.Substring(0,1) == "p") || (category == "t" && Face.Substring(0,1) == "p") || 
+			(category == "y") || (category == "c" && Face.Substring(0,1) == "p") || (category == "p" && Face.Substring(0,1) == "p")) {
 			playerImageUrl = "https://fifa17.content.easports.com/fifa/fltOnlineAssets/CC8267B6-0817-4842-BB6A-A20F88B05418/2017/fut/playerheads/html5/single/120x120/" + Face + ".png";
 		} else {
 			playerImageUrl = "https://fifa17.content.easports.com/fifa/fltOnlineAssets/CC8267B6-0817-4842-BB6A-A20F88B05418/2017/fut/items/images/players/html5/120x120/" + Face + ".png";
@@ -205,9 +204,9 @@ public class loadSelectedPack : MonoBehaviour {
 		// Same staggered fade as loadPlayerImageFull: index/2 + 0.2 s.
 		StartCoroutine (FadeTo (1.0f, float.Parse (name.Substring (name.Length - 1))));
 
-		if (data1 == "i" || data1 == "y" || data1 == "c" || data1 == "p") {
+		if (category == "i" || category == "y" || category == "c" || category == "p") {
 			Color changeColor = new Color (1f, 1f, 0.5f);
-			if (data1 != "c" && data1 != "p") {
+			if (category != "c" && category != "p") {
 				playerNameObject.GetComponent<Text> ().color = changeColor;
 			}
 			
@@ -217,11 +216,11 @@ public class loadSelectedPack : MonoBehaviour {
 			playerDribblingObject.GetComponent<Text> ().color = changeColor;
 			playerDefensiveObject.GetComponent<Text> ().color = changeColor;
 			playerPhysicalObject.GetComponent<Text> ().color = changeColor;
-			if (data1 == "y" || data1 == "c" || data1 == "p") {
+			if (category == "y" || category == "c" || category == "p") {
 				playerRatingObject.GetComponent<Text> ().color = changeColor;
 				playerPositionObject.GetComponent<Text> ().color = changeColor;
 			}
-		} else if (data1 == "t") {
+		} else if (category == "t") {
 			Color textColor = new Color (1f, 1f, 1f);
 			Color statColor = new Color (0.026f, 0.06f, 0.156f);
 			playerNameObject.GetComponent<Text> ().color = textColor;
@@ -253,8 +252,8 @@ public class loadSelectedPack : MonoBehaviour {
 		yield return imgLink;
 		if (string.IsNullOrEmpty (imgLink.error)) {
 			Texture2D texture = imgLink.texture;
-			Sprite code = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
-			playerImageObject.GetComponent<SpriteRenderer> ().sprite = code;
+			Sprite sprite = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
+			playerImageObject.GetComponent<SpriteRenderer> ().sprite = sprite;
 		}
 	}
 	IEnumerator LoadNationImage() {
@@ -262,8 +261,8 @@ public class loadSelectedPack : MonoBehaviour {
 		yield return imgLink;
 		if (string.IsNullOrEmpty (imgLink.error)) {
 			Texture2D texture = imgLink.texture;
-			Sprite code = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
-			playerNationObject.GetComponent<SpriteRenderer> ().sprite = code;
+			Sprite sprite = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
+			playerNationObject.GetComponent<SpriteRenderer> ().sprite = sprite;
 		}
 	}
 	IEnumerator LoadClubImage() {
@@ -271,8 +270,8 @@ public class loadSelectedPack : MonoBehaviour {
 		yield return imgLink;
 		if (string.IsNullOrEmpty (imgLink.error)) {
 			Texture2D texture = imgLink.texture;
-			Sprite code = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
-			playerClubObject.GetComponent<SpriteRenderer> ().sprite = code;
+			Sprite sprite = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
+			playerClubObject.GetComponent<SpriteRenderer> ().sprite = sprite;
 		}
 	}
 
