@@ -461,8 +461,8 @@ public class loadPlayerImage : MonoBehaviour {
 		
 		if (string.IsNullOrEmpty (imgLink.error)) {
 			Texture2D texture = imgLink.texture;
-			Sprite textImage = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
-			playerImageObject.GetComponent<SpriteRenderer>().sprite = textImage;
+			Sprite sprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
+			playerImageObject.GetComponent<SpriteRenderer>().sprite = sprite;
 		}
 	}
 
@@ -473,8 +473,8 @@ public class loadPlayerImage : MonoBehaviour {
 
 		if (string.IsNullOrEmpty (imgLink.error)) {
 			Texture2D texture = imgLink.texture;
-			Sprite textImage = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
-			playerNationObject.GetComponent<SpriteRenderer>().sprite = textImage;
+			Sprite sprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
+			playerNationObject.GetComponent<SpriteRenderer>().sprite = sprite;
 		}
 	}
 
@@ -486,8 +486,8 @@ public class loadPlayerImage : MonoBehaviour {
 			// A failed download leaves the sprite as it was, as in the other loaders.
 			if (!string.IsNullOrEmpty (imgLink.error)) yield break;
 			Texture2D texture = imgLink.texture;
-			Sprite textImage = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
-			playerClubObject.GetComponent<SpriteRenderer>().sprite = textImage;
+			Sprite sprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
+			playerClubObject.GetComponent<SpriteRenderer>().sprite = sprite;
 	}
 
 	void OnMouseDown(){

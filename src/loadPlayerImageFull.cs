@@ -173,8 +173,8 @@ public class loadPlayerImageFull : MonoBehaviour {
 		yield return imgLink;
 		if (string.IsNullOrEmpty (imgLink.error)) {
 			Texture2D texture = imgLink.texture;
-			Sprite code = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
-			playerImageObject.GetComponent<SpriteRenderer> ().sprite = code;
+			Sprite sprite = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
+			playerImageObject.GetComponent<SpriteRenderer> ().sprite = sprite;
 		}
 	}
 	IEnumerator LoadNationImage() {
@@ -182,8 +182,8 @@ public class loadPlayerImageFull : MonoBehaviour {
 		yield return imgLink;
 		if (string.IsNullOrEmpty (imgLink.error)) {
 			Texture2D texture = imgLink.texture;
-			Sprite code = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
-			playerNationObject.GetComponent<SpriteRenderer> ().sprite = code;
+			Sprite sprite = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
+			playerNationObject.GetComponent<SpriteRenderer> ().sprite = sprite;
 		}
 	}
 	IEnumerator LoadClubImage() {
@@ -191,8 +191,8 @@ public class loadPlayerImageFull : MonoBehaviour {
 		yield return imgLink;
 		if (string.IsNullOrEmpty (imgLink.error)) {
 			Texture2D texture = imgLink.texture;
-			Sprite code = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
-			playerClubObject.GetComponent<SpriteRenderer> ().sprite = code;
+			Sprite sprite = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(.5f,.5f));
+			playerClubObject.GetComponent<SpriteRenderer> ().sprite = sprite;
 		}
 	}
 
@@ -212,16 +212,16 @@ public class loadPlayerImageFull : MonoBehaviour {
 			// Only children whose first child is named "Button" are shifted; wider screens push it
 			// further right.
 			if (child.GetChild (0).name == "Button") {
-				float aspectRatio = (float)Screen.width / (float)Screen.height;
+				float aspectRatio = (float)Screen.width / Screen.height;
 				// An aspect ratio of exactly 1.7 or at most 1.5 gets no shift.
 				if (aspectRatio > 1.5 && aspectRatio < 1.7) {
-					Vector3 position2 = child.GetChild (0).transform.position;
-					position2.x = position2.x + 0.4f;
-					child.GetChild (0).transform.position = position2;
+					Vector3 position = child.GetChild (0).transform.position;
+					position.x = position.x + 0.4f;
+					child.GetChild (0).transform.position = position;
 				} else if (aspectRatio > 1.7) {
-					Vector3 position2 = child.GetChild (0).transform.position;
-					position2.x = position2.x + 0.9f;
-					child.GetChild (0).transform.position = position2;
+					Vector3 position = child.GetChild (0).transform.position;
+					position.x = position.x + 0.9f;
+					child.GetChild (0).transform.position = position;
 				}
 			}
 			child.gameObject.SetActive(true);
