@@ -65,22 +65,14 @@ public class LoadSceneBtn : MonoBehaviour
     /// </summary>
     public void okDialog() {
         windowShow ws = GetComponent<windowShow>();
-        loadPlayerImageFull temp = player1.GetComponent<loadPlayerImageFull>();
-        selectedPlayer1 = temp.forSave;
-        loadPlayerImageFull temp2 = player2.GetComponent<loadPlayerImageFull>();
-        selectedPlayer2 = temp2.forSave;
-        loadPlayerImageFull temp3 = player3.GetComponent<loadPlayerImageFull>();
-        selectedPlayer3 = temp3.forSave;
-        loadPlayerImageFull temp4 = player4.GetComponent<loadPlayerImageFull>();
-        selectedPlayer4 = temp4.forSave;
-        loadPlayerImageFull temp5 = player5.GetComponent<loadPlayerImageFull>();
-        selectedPlayer5 = temp5.forSave;
-        loadPlayerImageFull temp6 = player6.GetComponent<loadPlayerImageFull>();
-        selectedPlayer6 = temp6.forSave;
-        loadPlayerImageFull temp7 = player7.GetComponent<loadPlayerImageFull>();
-        selectedPlayer7 = temp7.forSave;
-        loadPlayerImageFull temp8 = player8.GetComponent<loadPlayerImageFull>();
-        selectedPlayer8 = temp8.forSave;
+        selectedPlayer1 = player1.GetComponent<loadPlayerImageFull>().forSave;
+        selectedPlayer2 = player2.GetComponent<loadPlayerImageFull>().forSave;
+        selectedPlayer3 = player3.GetComponent<loadPlayerImageFull>().forSave;
+        selectedPlayer4 = player4.GetComponent<loadPlayerImageFull>().forSave;
+        selectedPlayer5 = player5.GetComponent<loadPlayerImageFull>().forSave;
+        selectedPlayer6 = player6.GetComponent<loadPlayerImageFull>().forSave;
+        selectedPlayer7 = player7.GetComponent<loadPlayerImageFull>().forSave;
+        selectedPlayer8 = player8.GetComponent<loadPlayerImageFull>().forSave;
 
         dbAccess db = GetComponent<dbAccess>();
         db.OpenStaticDB("savedPacks.db");

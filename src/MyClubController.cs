@@ -124,18 +124,18 @@ public class MyClubController : MonoBehaviour
     public void OkDeleteClub()
     {
         //open the savedplayers.db and delete all rows
-        dbAccess dbObj1 = this.GetComponent<dbAccess>();
+        dbAccess db = this.GetComponent<dbAccess>();
         // Both databases go through the same dbAccess component, so each delete acts on whichever
         // file was opened last before it.
-        dbObj1.OpenStaticDB("savedPlayers.db");
-        dbObj1.DeleteSavedPlayers();
+        db.OpenStaticDB("savedPlayers.db");
+        db.DeleteSavedPlayers();
 
         //open the savedpacks.db and delete all rows
-        dbObj1.OpenStaticDB("savedPacks.db");
+        db.OpenStaticDB("savedPacks.db");
         // "all" is passed here, while deletePack in ShowOrDelete passes a single pack name to the
         // same method.
-        dbObj1.DeleteRowSavedPack("all");
-        dbObj1.CloseDB();
+        db.DeleteRowSavedPack("all");
+        db.CloseDB();
 
         //set highscore to 0
         PlayerPrefs.SetInt("HighScore", 0);
@@ -158,7 +158,6 @@ public class MyClubController : MonoBehaviour
     {
         // The default matches the name OkDeleteClub writes, so a fresh install and a reset club
         // show the same label.
-        string temp1 = PlayerPrefs.GetString("clubName", "My Club FC");
-        clubName.text = temp1;
+        clubName.text = PlayerPrefs.GetString("clubName", "My Club FC");
     }
 }

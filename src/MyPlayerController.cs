@@ -20,12 +20,12 @@ public class MyPlayerController : MonoBehaviour
     void Start()
     {
         //open the db
-        dbAccess dbObj1 = this.GetComponent<dbAccess>();
-        dbObj1.OpenStaticDB("savedPlayers.db");
+        dbAccess db = this.GetComponent<dbAccess>();
+        db.OpenStaticDB("savedPlayers.db");
 
         //get the count of each cards
-        counts = dbObj1.getPlayerCounts();
-        dbObj1.CloseDB();
+        counts = db.getPlayerCounts();
+        db.CloseDB();
         // getPlayerCounts must return at least nine entries. Index 0 is not read, and indices 6, 7
         // and 8 map to Legends, TOTSC and TOTSPL in that order.
         countR = counts[1] ; countN = counts[2] ; countI = counts[3] ; countT = counts[4] ; countY = counts[5] ; 

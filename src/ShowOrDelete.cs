@@ -45,10 +45,10 @@ public class ShowOrDelete : MonoBehaviour
 
         //go to save packs db
         //delete the packs row and load showpack scene
-        dbAccess dbObj1 = this.GetComponent<dbAccess>();
-        dbObj1.OpenStaticDB("savedPacks.db");
-        dbObj1.DeleteRowSavedPack(selectedPackObject);
-        dbObj1.CloseDB();
+        dbAccess db = this.GetComponent<dbAccess>();
+        db.OpenStaticDB("savedPacks.db");
+        db.DeleteRowSavedPack(selectedPackObject);
+        db.CloseDB();
 
         loadObj.showToastOnUiThread("Pack Deleted!");
         SceneManager.LoadScene("ShowPacks");

@@ -206,8 +206,8 @@ public class dbAccess : MonoBehaviour
 			AddParameter ("@score", score);
 			
 			reader = dbcmd.ExecuteReader();
-		}catch (Exception clase){
-			Debug.Log (clase);
+		}catch (Exception e){
+			Debug.Log (e);
 			return 0;
 		}
 
@@ -228,8 +228,8 @@ public class dbAccess : MonoBehaviour
 				AddParameter ("@player", player);
 				
 				reader = dbcmd.ExecuteReader();
-			}catch (Exception clase){
-				Debug.Log (clase);
+			}catch (Exception e){
+				Debug.Log (e);
 				return 0;
 			}
 			
@@ -265,8 +265,8 @@ public class dbAccess : MonoBehaviour
 			if(returnArray.Count>0){
 				return 0;
 			}
-		}catch (Exception clase){
-			Debug.Log (clase);
+		}catch (Exception e){
+			Debug.Log (e);
 			return 0;
 		}
 
@@ -315,8 +315,8 @@ public class dbAccess : MonoBehaviour
 			}
 			
 			
-		}catch (Exception clase){
-			Debug.Log (clase);
+		}catch (Exception e){
+			Debug.Log (e);
 		}
 		
 		return playerArr;

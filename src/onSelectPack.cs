@@ -162,8 +162,7 @@ public class onSelectPack : MonoBehaviour
             {
                 if (myObj.transform.position.x > 0f)
                 {
-                    Vector3 temp = new Vector3(i,0f,0f);
-                    myObj.transform.position = temp;
+                    myObj.transform.position = new Vector3(i,0f,0f);
                     yield return null;
                 }
                 else
@@ -179,8 +178,7 @@ public class onSelectPack : MonoBehaviour
             {
                 if (myObj.transform.position.x < 0f)
                 {
-                    Vector3 temp = new Vector3(i, 0f, 0f);
-                    myObj.transform.position = temp;
+                    myObj.transform.position = new Vector3(i, 0f, 0f);
                     yield return null;
                 }
                 else

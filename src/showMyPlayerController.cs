@@ -7,9 +7,8 @@ public class showMyPlayerController : MonoBehaviour
     public void UpdateNewLocation()
     {
         //if next is selected load next 10 player
-        int temp1 = PlayerPrefs.GetInt("maxPack");
         // Each press advances the page by 10. ShowOrDelete.onClick sets the starting value to 10.
-        PlayerPrefs.SetInt("maxPack", temp1+10);
+        PlayerPrefs.SetInt("maxPack", PlayerPrefs.GetInt("maxPack")+10);
         SceneManager.LoadScene("ShowMyPlayers");
     }
 
